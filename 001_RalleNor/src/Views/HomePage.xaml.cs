@@ -19,7 +19,6 @@ using Mapsui.Extensions;
 using RalleNor.Views.Climbing;
 
 using Path = System.IO.Path;
-using Mapsui.Styles;
 
 namespace RalleNor.Views
 {

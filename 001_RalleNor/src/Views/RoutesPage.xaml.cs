@@ -1,7 +1,5 @@
 using RalleNor.Data;
 using RalleNor.Models;
-using Plugin.Geolocator;
-using Plugin.Geolocator.Abstractions;
 using System;
 using System.Collections.Generic;
 using Xamarin.Essentials;

@@ -6,6 +6,7 @@ using System;
 using System.Collections.Generic;
 using Mapsui.Samples.Common;
 using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
 using System.Reflection;
 using Mapsui.Samples.Common.Maps.Demo;
 using Mapsui.Samples.Common.Maps;
@@ -187,7 +188,7 @@ namespace RalleNor.Views.Climbing
             {
                 Type = PinType.Icon,
                 Label = "parking",
-                Position = new Position(42.0998, 19.14088),
+                Position = new Mapsui.UI.Forms.Position(42.0998, 19.14088),
                 Icon = bytes,
                 Scale = 0.5f
             });

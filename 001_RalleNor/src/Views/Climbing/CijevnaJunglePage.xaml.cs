@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
-using DevExpress.XamarinForms.Grid;
 using RalleNor.Data;
 using RalleNor.Models;
 using NetTopologySuite.IO;
@@ -18,7 +17,6 @@ using Mapsui.Samples.Common.Maps.Demo;
 using Mapsui.Providers;
 using Mapsui.Styles;
 using Mapsui.UI.Forms;
-using Plugin.Geolocator;
 using Rg.Plugins.Popup.Services;
 using Xamarin.Essentials;
 using Xamarin.Forms;
@@ -89,7 +87,7 @@ namespace RalleNor.Views.Climbing
             {
                 Type = PinType.Icon,
                 Label = "parking",
-                Position = new Position(42.40361807988998, 19.415104478171727),
+                Position = new Mapsui.UI.Forms.Position(42.40361807988998, 19.415104478171727),
                 Icon = bytesParking,
                 Scale = 0.5f
             };

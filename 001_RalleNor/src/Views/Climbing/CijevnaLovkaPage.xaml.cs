@@ -14,11 +14,9 @@ using Mapsui.Samples.Common.Maps.Demo;
 using Mapsui.Samples.Common;
 using Mapsui.Rendering.Skia;
 using Xamarin.Forms.PlatformConfiguration;
-using Xamarin.Forms.PlatformConfiguration.AndroidSpecific;
 using Mapsui.Styles;
 using RalleNor.Data;
 using RalleNor.Models;
-using RalleNor.Models.DataAccess;
 using Rg.Plugins.Popup.Services;
 using NetTopologySuite.Geometries;
 using NetTopologySuite.IO;
@@ -113,7 +111,7 @@ namespace RalleNor.Views.Climbing
             {
                 Type = PinType.Icon,
                 Label = "parking",
-                Position = new Position(42.397544860839844, 19.398033142089844),
+                Position = new Mapsui.UI.Forms.Position(42.397544860839844, 19.398033142089844),
                 Icon = parking,
                 Scale = 0.5f,
             };

@@ -134,7 +134,7 @@ namespace RalleNor.Views.Climbing
             {
                 Type = PinType.Icon,
                 Label = "parking",
-                Position = new Position(42.39190592, 19.39304923),
+                Position = new Mapsui.UI.Forms.Position(42.39190592, 19.39304923),
                 Icon = fredImageData,
                 Scale = 0.5f
             };

@@ -1,4 +1,3 @@
-using DevExpress.XamarinForms.Grid;
 using Mapsui;
 using Mapsui.Extensions;
 using Mapsui.Nts.Extensions;
@@ -101,7 +100,7 @@ namespace RalleNor.Views.Climbing
 			{
 				Type = PinType.Icon,
 				Label = "parking",
-				Position = new Position(42.83504246243338, 19.56398201639978),
+				Position = new Mapsui.UI.Forms.Position(42.83504246243338, 19.56398201639978),
 				Icon = bytes4,
 				Scale = (float).50,
 			});

@@ -94,7 +94,7 @@ namespace RalleNor.Views.Climbing
             {
                 Type = PinType.Icon,
                 Label = "parking",
-                Position = new Position(42.43590562561487, 18.81183657768514),
+                Position = new Mapsui.UI.Forms.Position(42.43590562561487, 18.81183657768514),
                 Icon = bytes,
                 Scale = 0.5f
             };

@@ -100,7 +100,7 @@ namespace RalleNor.Views.Climbing
             {
                 Type = PinType.Icon,
                 Label = "parking",
-                Position = new Position(42.42016, 18.77007),
+                Position = new Mapsui.UI.Forms.Position(42.42016, 18.77007),
                 Icon = image_data,
                 Scale = 0.5f
             };

@@ -2,15 +2,12 @@ namespace RalleNor.Views.Climbing
 {
     using Xamarin.Forms;
     using Xamarin.Forms.Xaml;
-    using Rg.Plugins.Popup.Extensions;
 
-    using Mapsui.Projection;
     using Mapsui.UI.Forms;
     using Mapsui.Utilities;
     using Mapsui.Layers;
     using Mapsui.Styles;
     using Mapsui;
-    using Mapsui.Geometries;
 
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public            partial class SmokovacKulaPage : ContentPage

@@ -110,7 +110,7 @@ namespace RalleNor.Views.Climbing
             {
                 Type = PinType.Icon,
                 Label = "parking",
-                Position = new Position(42.48328, 19.30728),
+                Position = new Mapsui.UI.Forms.Position(42.48328, 19.30728),
                 Icon = bytesParking,
                 Scale = (float)0.5,
             };

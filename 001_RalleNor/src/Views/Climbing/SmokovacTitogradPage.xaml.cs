@@ -82,7 +82,7 @@ namespace RalleNor.Views.Climbing
             {
                 Type = PinType.Icon,
                 Label = "parking",
-                Position = new Position(42.48721, 19.30938),
+                Position = new Mapsui.UI.Forms.Position(42.48721, 19.30938),
                 Icon = parkingImageData,
                 Scale = 0.5f
             };

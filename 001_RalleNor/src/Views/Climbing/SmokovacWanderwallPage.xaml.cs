@@ -133,7 +133,7 @@ public partial class SmokovacWanderwallPage : ContentPage
         pin.Label = "parking";       
         // Position takes latitude then longitude. The pin sits on the first vertex of the approach
         // path, so move both together.
-        pin.Position = new Position(42.4952443, 19.3102757);
+        pin.Position = new Mapsui.UI.Forms.Position(42.4952443, 19.3102757);
         pin.Icon = bytes;
         pin.Scale = 0.5f;
 

@@ -14,8 +14,7 @@ using Mapsui.Samples.Common;
 using Mapsui.Nts.Extensions;
 using NetTopologySuite.Geometries;
 using Mapsui.Extensions;
-using Mapsui.UI.Forms.Extensions;
-using Mapsui.Samples.Common.Extensions;
+using Mapsui;
 using Mapsui.UI;
 using Map = Mapsui.Map;
 using MapsuiSample = Mapsui.Samples.Common.Maps.Demo;
@@ -23,7 +22,6 @@ using MapsuiSample = Mapsui.Samples.Common.Maps.Demo;
 
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using RalleNor.Resources;
 
 namespace RalleNor.Views.Climbing
 {
@@ -95,7 +93,7 @@ namespace RalleNor.Views.Climbing
             {
                 Type = PinType.Icon,
                 Label = "parking",
-                Position = new Position(42.43793078925244, 18.70090436296496),
+                Position = new Mapsui.UI.Forms.Position(42.43793078925244, 18.70090436296496),
                 Icon = parking,
                 Scale = .5f
             };

@@ -1,10 +1,9 @@
-using DevExpress.XamarinForms.Grid;
 using Mapsui.Extensions;
 using Mapsui.Nts.Extensions;
 using Mapsui.Projections;
 using Mapsui.UI.Forms;
 using RalleNor.Data;
-using RalleNor.Demo.Pages;
+using Demo.Pages;
 using RalleNor.Models;
 using Rg.Plugins.Popup.Services;
 using System;

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using RalleNor.Host;
 using RalleNor.Models;
 using Rg.Plugins.Popup.Services;
 using SQLite;
@@ -53,6 +54,17 @@ namespace RalleNor.Tests
         public static void ClosePopups()
         {
             while (PopupNavigation.Instance.PopupStack.Any()) PopupNavigation.Instance.PopAsync().Wait();
+        }
+
+        /// <summary>
+        /// Starts the app past the welcome popup.
+        /// </summary>
+        public static Phone Start()
+        {
+            ClosePopups();
+            var phone = new Phone();
+            ClosePopups();
+            return phone;
         }
 
         public void Dispose()

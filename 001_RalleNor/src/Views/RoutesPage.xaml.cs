@@ -28,10 +28,10 @@ namespace RalleNor.Views
             // alter route properties
             foreach (Route route in Routes)
             {
-                // Keeps only the text between the first and second dot, so "12.Name" becomes
-                // "Name" but "3.Mr. X" becomes "Mr"; a name with no dot is left as is, and a null
-                // Name throws here.
-                if (route.Name.Split('.').Length > 1) route.Name = route.Name.Split('.')[1];
+                // Drops the number prefix up to the first dot, so "12.Name" becomes "Name" and
+                // "3.Mr. X" becomes "Mr. X"; a name with no dot is left as is, and a null Name
+                // throws here.
+                if (route.Name.Split('.').Length > 1) route.Name = route.Name.Split('.', 2)[1];
                 // Each code is compared against the raw value before any rewrite, and a mapped
                 // name never equals a code, so at most one branch applies per route. Codes not
                 // listed stay as the raw digits in the grid.

@@ -43,10 +43,10 @@ namespace RalleNor.Views.Climbing
             InitializeComponent();
 
             // Each key fills the list bound under the matching sector heading in the XAML: W "We
-            // love ka", L "Les mille et une crougnes", B "Babydoll", D "Disco".
+            // love ka" is "27", L "Les mille et une crougnes" is "26", B "Babydoll", D "Disco".
             var RoutesDB = new RoutesDatabase();
-            RoutesW = RoutesDB.GetItem("26");
-            RoutesL = RoutesDB.GetItem("27");
+            RoutesW = RoutesDB.GetItem("27");
+            RoutesL = RoutesDB.GetItem("26");
             RoutesB = RoutesDB.GetItem("28");
             RoutesD = RoutesDB.GetItem("29");
 

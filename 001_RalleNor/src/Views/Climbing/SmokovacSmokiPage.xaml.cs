@@ -36,12 +36,11 @@ namespace RalleNor.Views.Climbing
             InitializeComponent();
 
             var rdb = new RoutesDatabase();
-            // Sector ids run the opposite way to the letters: "11" is E and "15" is A.
-            RoutesE = rdb.GetItem("11");
-            RoutesD = rdb.GetItem("12");
+            RoutesE = rdb.GetItem("15");
+            RoutesD = rdb.GetItem("14");
             RoutesC = rdb.GetItem("13");
-            RoutesB = rdb.GetItem("14");
-            RoutesA = rdb.GetItem("15");
+            RoutesB = rdb.GetItem("12");
+            RoutesA = rdb.GetItem("11");
 
             About = "Sector Smoki is a stunning wall of limestone that sits on the northwest side of Morača Canyon. This 400 meter long wall hosts around 80 sport routes with grades that range from 4 to 8b+. The style is generally steep and powerful tufa pulling with face moves. Routes are up to 30 meters long although many stop at the 15 meter mark and have room for an extension. The grades written on the rock are usually realy sandbagged so if you're going to have a good time it's best to check your ego at the door and simply enjoy the movement that this beautiful wall offers." +
                 " The grades written in this guide differ from the ones on the rock. These grades were calculated as average from grades given by experienced climbers.";

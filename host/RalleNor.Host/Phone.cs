@@ -181,7 +181,7 @@ namespace RalleNor.Host
             }
             foreach (var pin in mapView.Pins)
             {
-                yield return Invariant($"pin [{pin.Label}] lat {pin.Position.Latitude:0.#####}, lon {pin.Position.Longitude:0.#####}");
+                yield return Invariant($"pin [{pin.Label}] {pin.Type} lat {pin.Position.Latitude:0.#####}, lon {pin.Position.Longitude:0.#####}");
             }
         }
 

@@ -120,9 +120,18 @@ namespace RalleNor.Tests
                 "layer path: line of 9 points from lat 42.48763, lon 19.30941 to lat 42.48878, lon 19.30915, pen Blue width 4",
                 "layer crag: line of 2 points from lat 42.48852, lon 19.30919 to lat 42.48903, lon 19.309, pen Yellow width 10",
                 "layer layerLabel: point lat 42.48853, lon 19.30927, label \"Titograd\"",
-                "pin [parking] lat 42.48721, lon 19.30938",
+                "pin [parking] Icon lat 42.48721, lon 19.30938",
                 "",
             }, Lines(phone));
+
+            // Every wall is drawn at its crag, and a parking pin shows its PNG as an icon.
+            Tap(phone, "back", "back", "back", "bar.jpg", "Explore map");
+            var walls = Lines(phone).Where(line => line.StartsWith("layer crag:")).ToList();
+            Assert.Equal(4, walls.Count);
+            Assert.All(walls, wall => Assert.Contains("from lat 42.09", wall));
+
+            Tap(phone, "back", "back", "pirlitor.jpg", "Explore map");
+            Assert.Contains("pin [parking] Icon lat 43.16283, lon 19.23376", Lines(phone));
         }
 
         [Fact]

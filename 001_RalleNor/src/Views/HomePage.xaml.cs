@@ -79,9 +79,12 @@ namespace RalleNor.Views
             // the embedded resource names exactly, because GetManifestResourceStream returns null
             // for an unknown name.
             var assembly = typeof(AllSamples).GetTypeInfo().Assembly;
-            byte[] data = assembly.GetManifestResourceStream("RalleNor.pin_logo.png").ToBytes();
-            byte[] orange = assembly.GetManifestResourceStream("RalleNor.pin_logo_orange.png").ToBytes();
-            byte[] gray = assembly.GetManifestResourceStream("RalleNor.pin_logo_gray.png").ToBytes();
+            using var dataStream = assembly.GetManifestResourceStream("RalleNor.pin_logo.png");
+            byte[] data = dataStream.ToBytes();
+            using var orangeStream = assembly.GetManifestResourceStream("RalleNor.pin_logo_orange.png");
+            byte[] orange = orangeStream.ToBytes();
+            using var grayStream = assembly.GetManifestResourceStream("RalleNor.pin_logo_gray.png");
+            byte[] gray = grayStream.ToBytes();
 
             var myPosition = new Position(42.483023, 19.307253);
             // Every area pin shares the one data byte array as its icon.

@@ -144,7 +144,7 @@ namespace RalleNor.Views.Climbing
             mapView.Map.Layers.Add(Utils.CreateLineStringLayer(tourLineString3, "crag", "Yellow", 10));
 
             //Highway area
-            string wktH = "LINESTRING(42.39313534 19.391055367, 42.3929071 19.39164575)";
+            string wktH = "LINESTRING(42.0991 19.13976, 42.09889 19.13944)";
 
             var tourLineString4 =
                 (LineString)new WKTReader().Read(wktH);
@@ -180,7 +180,8 @@ namespace RalleNor.Views.Climbing
             mapView.Map.Layers.Add(layerLabelB);
 
             //PARKING
-            var bytes = typeof(AllSamples).GetTypeInfo().Assembly.GetManifestResourceStream("RalleNor.parking.png").ToBytes();
+            using var imageStream = typeof(AllSamples).GetTypeInfo().Assembly.GetManifestResourceStream("RalleNor.parking.png");
+            var bytes = imageStream.ToBytes();
 
             // The pin uses the same point as the map centre, so the view opens on the parking
             // spot.

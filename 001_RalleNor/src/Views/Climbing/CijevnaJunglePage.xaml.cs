@@ -82,7 +82,8 @@ namespace RalleNor.Views.Climbing
             mapView.Map.Layers.Add(new ILayer[] { Utils.CreateLineStringLayer(routeLocation, "crag", "Yellow", 10) });
 
             // Pin
-            var bytesParking = typeof(AllSamples).GetTypeInfo().Assembly.GetManifestResourceStream("RalleNor.parking.png").ToBytes();
+            using var imageStream = typeof(AllSamples).GetTypeInfo().Assembly.GetManifestResourceStream("RalleNor.parking.png");
+            var bytesParking = imageStream.ToBytes();
             Pin pinParking = new Pin
             {
                 Type = PinType.Icon,

@@ -106,7 +106,8 @@ namespace RalleNor.Views.Climbing
             mapView.Map.Layers.Add(lineStringLayer);
 
             //parking
-            byte[] parking = typeof(AllSamples).GetTypeInfo().Assembly.GetManifestResourceStream("RalleNor.parking.png").ToBytes();
+            using var imageStream = typeof(AllSamples).GetTypeInfo().Assembly.GetManifestResourceStream("RalleNor.parking.png");
+            byte[] parking = imageStream.ToBytes();
             var pin = new Pin()
             {
                 Type = PinType.Icon,

@@ -127,7 +127,8 @@ namespace RalleNor.Views.Climbing
             mapView.Map.Layers.Add(layerLabelB);
 
             //Markers
-            byte[] fredImageData = typeof(Mapsui.Samples.Common.AllSamples).GetTypeInfo().Assembly.GetManifestResourceStream("RalleNor.parking.png").ToBytes();
+            using var imageStream = typeof(Mapsui.Samples.Common.AllSamples).GetTypeInfo().Assembly.GetManifestResourceStream("RalleNor.parking.png");
+            byte[] fredImageData = imageStream.ToBytes();
 
             // The pin sits at the map center from above, in lat, lon order.
             var pin = new Pin

@@ -79,7 +79,8 @@ namespace RalleNor.Views.Climbing
 
             // The resource is looked up in the assembly that holds AllSamples, so the image must
             // be embedded there under this exact name.
-            var parkingStream = typeof(AllSamples).GetTypeInfo().Assembly.GetManifestResourceStream("RalleNor.parking.png").ToBytes();
+            using var imageStream = typeof(AllSamples).GetTypeInfo().Assembly.GetManifestResourceStream("RalleNor.parking.png");
+            var parkingStream = imageStream.ToBytes();
             var pinp = new Pin
             {
                 Type = PinType.Icon,

@@ -94,7 +94,8 @@ namespace RalleNor.Views.Climbing
 
 			// GetManifestResourceStream returns null when no resource with exactly this name is
 			// embedded in the assembly of AllSamples.
-			var bytes4 = typeof(Mapsui.Samples.Common.AllSamples).GetTypeInfo().Assembly.GetManifestResourceStream("RalleNor.parking.png").ToBytes();
+			using var imageStream = typeof(Mapsui.Samples.Common.AllSamples).GetTypeInfo().Assembly.GetManifestResourceStream("RalleNor.parking.png");
+			var bytes4 = imageStream.ToBytes();
 			// Position takes latitude first, the opposite order to MPoint above.
 			mapView.Pins.Add(new Mapsui.UI.Forms.Pin
 			{

@@ -89,7 +89,8 @@ namespace RalleNor.Views.Climbing
 
             // The resource must be embedded under this exact name in the assembly that holds
             // AllSamples.
-            var bytes = typeof(AllSamples).GetTypeInfo().Assembly.GetManifestResourceStream("RalleNor.parking.png").ToBytes();
+            using var imageStream = typeof(AllSamples).GetTypeInfo().Assembly.GetManifestResourceStream("RalleNor.parking.png");
+            var bytes = imageStream.ToBytes();
             var pin = new Pin
             {
                 Type = PinType.Icon,

@@ -68,11 +68,11 @@ namespace RalleNor.Views.Climbing
             var assembly = typeof(Mapsui.Samples.Common.AllSamples).GetTypeInfo().Assembly;
             // The resource is looked up in the assembly of AllSamples, so the name must exist in
             // that assembly.
-            var stream = assembly.GetManifestResourceStream("RalleNor.parking.png");
+            using var stream = assembly.GetManifestResourceStream("RalleNor.parking.png");
             var bytes = stream.ToBytes();
             var pin = new Mapsui.UI.Forms.Pin()
             {
-                Type = Mapsui.UI.Forms.PinType.Svg,
+                Type = Mapsui.UI.Forms.PinType.Icon,
                 Label = "parking",
                 Position = new Mapsui.UI.Forms.Position(43.162826981441256, 19.23376310431012),
                 Icon = bytes,

@@ -66,7 +66,8 @@ namespace RalleNor.Views.Climbing
 
             // The icon is read from the assembly that holds AllSamples, so parking.png must be
             // embedded there under this exact name.
-            var fileRoute = typeof(Mapsui.Samples.Common.AllSamples).GetTypeInfo().Assembly.GetManifestResourceStream("RalleNor.parking.png").ToBytes();
+            using var imageStream = typeof(Mapsui.Samples.Common.AllSamples).GetTypeInfo().Assembly.GetManifestResourceStream("RalleNor.parking.png");
+            var fileRoute = imageStream.ToBytes();
             var pin = new Mapsui.UI.Forms.Pin
             {
                 Type = Mapsui.UI.Forms.PinType.Icon,

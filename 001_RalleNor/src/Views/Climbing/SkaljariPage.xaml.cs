@@ -94,8 +94,9 @@ namespace RalleNor.Views.Climbing
 
             // The resource is looked up in the assembly that defines AllSamples, so parking.png
             // must be embedded there under exactly this name.
-            var image_data = typeof(AllSamples).GetTypeInfo().Assembly.
-                GetManifestResourceStream("RalleNor.parking.png").ToBytes();
+            using var imageStream = typeof(AllSamples).GetTypeInfo().Assembly.
+                GetManifestResourceStream("RalleNor.parking.png");
+            var image_data = imageStream.ToBytes();
             var pin = new Pin
             {
                 Type = PinType.Icon,

@@ -102,7 +102,8 @@ namespace RalleNor.Views.Climbing
 
             // The PNG is looked up in the assembly that defines AllSamples, so it must be embedded
             // there under this exact name.
-            byte[] bytesParking = typeof(Mapsui.Samples.Common.AllSamples).GetTypeInfo().Assembly.GetManifestResourceStream("RalleNor.parking.png").ToBytes();
+            using var imageStream = typeof(Mapsui.Samples.Common.AllSamples).GetTypeInfo().Assembly.GetManifestResourceStream("RalleNor.parking.png");
+            byte[] bytesParking = imageStream.ToBytes();
             // The parking pin sits on the first vertex of the approach path, where the walk
             // starts.
             var pinParking = new Pin()

@@ -77,7 +77,8 @@ namespace RalleNor.Views.Climbing
 
             // The icon is read from the assembly that holds AllSamples, so parking.png must be
             // embedded there under this exact resource name.
-            byte[] parkingImageData = typeof(Mapsui.Samples.Common.AllSamples).GetTypeInfo().Assembly.GetManifestResourceStream("RalleNor.parking.png").ToBytes();
+            using var imageStream = typeof(Mapsui.Samples.Common.AllSamples).GetTypeInfo().Assembly.GetManifestResourceStream("RalleNor.parking.png");
+            byte[] parkingImageData = imageStream.ToBytes();
             var pinParking = new Pin()
             {
                 Type = PinType.Icon,

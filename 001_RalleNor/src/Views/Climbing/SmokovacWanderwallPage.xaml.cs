@@ -125,7 +125,7 @@ public partial class SmokovacWanderwallPage : ContentPage
         // The resource is looked up in the assembly that holds AllSamples. If parking.png is not
         // embedded there, GetManifestResourceStream returns null.
         var assembly = typeof(AllSamples).GetTypeInfo().Assembly;
-        var imageStream = assembly.GetManifestResourceStream("RalleNor.parking.png");
+        using var imageStream = assembly.GetManifestResourceStream("RalleNor.parking.png");
         var bytes = imageStream.ToBytes();
 
         var pin = new Pin();

@@ -85,7 +85,8 @@ namespace RalleNor.Views.Climbing
             mapView.Map.Layers.Add(Utils.CreateLineStringLayer(projectedLineString, "crag", "Yellow", 10));
 
             // parking marker
-            byte[] parking = typeof(AllSamples).GetTypeInfo().Assembly.GetManifestResourceStream("RalleNor.parking.png").ToBytes();
+            using var imageStream = typeof(AllSamples).GetTypeInfo().Assembly.GetManifestResourceStream("RalleNor.parking.png");
+            byte[] parking = imageStream.ToBytes();
 
             // Pin Position takes (lat, lon), the reverse of the MPoint at the map center, but it
             // marks the same point.

@@ -100,7 +100,7 @@ namespace RalleNor.Views.Climbing
             Assembly geoAssembly = typeof(Mapsui.Samples.Common.AllSamples).GetTypeInfo().Assembly;
             // The resource is looked up by name in the assembly holding the Mapsui samples, so
             // parking.png must be embedded there under this exact name.
-            Stream streamImg = geoAssembly.GetManifestResourceStream("RalleNor.parking.png");
+            using Stream streamImg = geoAssembly.GetManifestResourceStream("RalleNor.parking.png");
             byte[] imageData = streamImg.ToBytes();
             var pin = new Pin()
             {

@@ -128,7 +128,7 @@ namespace RalleNor.Views.Climbing
 
             //Markers
             using var imageStream = typeof(Mapsui.Samples.Common.AllSamples).GetTypeInfo().Assembly.GetManifestResourceStream("RalleNor.parking.png");
-            byte[] fredImageData = imageStream.ToBytes();
+            byte[] parkingImageData = imageStream.ToBytes();
 
             // The pin sits at the map center from above, in lat, lon order.
             var pin = new Pin
@@ -136,7 +136,7 @@ namespace RalleNor.Views.Climbing
                 Type = PinType.Icon,
                 Label = "parking",
                 Position = new Mapsui.UI.Forms.Position(42.39190592, 19.39304923),
-                Icon = fredImageData,
+                Icon = parkingImageData,
                 Scale = 0.5f
             };
             mapView.Pins.Add(pin);

@@ -69,27 +69,27 @@ namespace RalleNor.Views.Climbing
             // projecting.
             String wktroad = "LINESTRING(42.40345542502624 19.4282953489445, 42.40429707015877 19.429722586389843)";
             WKTReader reader = new WKTReader();
-            LineString goe = (LineString)reader.Read(wktroad);
+            LineString roadLineString = (LineString)reader.Read(wktroad);
 
             // ST_FlipCoordinates()
-            goe = new LineString(goe.Coordinates
+            roadLineString = new LineString(roadLineString.Coordinates
                 .Select(v => SphericalMercator.FromLonLat(v.Y, v.X).ToCoordinate()).ToArray());
 
-            mapView.Map.Layers.Add(Utils.CreateLineStringLayer(goe, "crag", "Yellow", 10));
+            mapView.Map.Layers.Add(Utils.CreateLineStringLayer(roadLineString, "crag", "Yellow", 10));
 
             // The resource is looked up in the assembly that holds AllSamples, so the image must
             // be embedded there under this exact name.
             using var imageStream = typeof(AllSamples).GetTypeInfo().Assembly.GetManifestResourceStream("RalleNor.parking.png");
-            var parkingStream = imageStream.ToBytes();
-            var pinp = new Pin
+            var parkingImageData = imageStream.ToBytes();
+            var pinParking = new Pin
             {
                 Type = PinType.Icon,
                 Label = "parking",
                 Position = new Mapsui.UI.Forms.Position(42.40545705246407, 19.42372991890847),
-                Icon = parkingStream,
+                Icon = parkingImageData,
                 Scale = 0.5f
             };
-            mapView.Pins.Add(pinp);
+            mapView.Pins.Add(pinParking);
 
             var labelLayer = new ILayer[]
             {

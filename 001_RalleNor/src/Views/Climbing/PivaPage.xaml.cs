@@ -67,13 +67,13 @@ namespace RalleNor.Views.Climbing
             // The icon is read from the assembly that holds AllSamples, so parking.png must be
             // embedded there under this exact name.
             using var imageStream = typeof(Mapsui.Samples.Common.AllSamples).GetTypeInfo().Assembly.GetManifestResourceStream("RalleNor.parking.png");
-            var fileRoute = imageStream.ToBytes();
+            var parkingImageData = imageStream.ToBytes();
             var pin = new Mapsui.UI.Forms.Pin
             {
                 Type = Mapsui.UI.Forms.PinType.Icon,
                 Label = "parking",
                 Position = new Position(43.16996289721864, 18.858566604330814),
-                Icon = fileRoute,
+                Icon = parkingImageData,
                 Scale = 0.5f
 
             };

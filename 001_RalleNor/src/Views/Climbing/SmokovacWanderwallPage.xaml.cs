@@ -87,32 +87,32 @@ public partial class SmokovacWanderwallPage : ContentPage
         // The WKT strings list each point latitude first, so after parsing X holds latitude and Y
         // holds longitude. The cast throws InvalidCastException if the text is anything but a
         // LINESTRING.
-        var gg = (LineString)reader.Read(linestring);
+        var pathLineString = (LineString)reader.Read(linestring);
 
         // read only points and transform lat lon to SphericalMercator
-        gg = new LineString(gg.Coordinates.Select(v =>
+        pathLineString = new LineString(pathLineString.Coordinates.Select(v =>
             SphericalMercator.FromLonLat(v.Y, v.X).ToCoordinate()).ToArray());
-        mapView.Map.Layers.Add(Utils.CreateLineStringLayer(gg, "path", "Blue", 4));
+        mapView.Map.Layers.Add(Utils.CreateLineStringLayer(pathLineString, "path", "Blue", 4));
 
         var linestring2 = "LINESTRING(42.5038198 19.31388771, 42.5030267 19.3124674)";
         var reader2 = new WKTReader();
-        var gg2 = (LineString)reader2.Read(linestring2);
+        var wonderwallLineString = (LineString)reader2.Read(linestring2);
 
         // read only points and transform lat lon to SphericalMercator
-        gg2 = new LineString(gg2.Coordinates.Select(v =>
+        wonderwallLineString = new LineString(wonderwallLineString.Coordinates.Select(v =>
             SphericalMercator.FromLonLat(v.Y, v.X).ToCoordinate()).ToArray());
         // The wall outlines are drawn at width 10 against the path's 4, so they stand out as
         // bands.
-        mapView.Map.Layers.Add(Utils.CreateLineStringLayer(gg2, "wonderwall", "Yellow", 10));
+        mapView.Map.Layers.Add(Utils.CreateLineStringLayer(wonderwallLineString, "wonderwall", "Yellow", 10));
 
         var linestring3 = "LINESTRING(42.499223 19.31086789, 42.5002446 19.3113241)";
         var reader3 = new WKTReader();
-        var gg3 = (LineString)reader3.Read(linestring3);
+        var dementiaLineString = (LineString)reader3.Read(linestring3);
 
         // read only points and transform lat lon to SphericalMercator
-        gg3 = new LineString(gg3.Coordinates.Select(v =>
+        dementiaLineString = new LineString(dementiaLineString.Coordinates.Select(v =>
             SphericalMercator.FromLonLat(v.Y, v.X).ToCoordinate()).ToArray());
-        mapView.Map.Layers.Add(Utils.CreateLineStringLayer(gg3, "dementia", "Yellow", 10));
+        mapView.Map.Layers.Add(Utils.CreateLineStringLayer(dementiaLineString, "dementia", "Yellow", 10));
 
         // The coordinates are given latitude first, matching the WKT strings above. The label sits
         // near the eastern end of the Wonderwall line.

@@ -95,15 +95,15 @@ namespace RalleNor.Views.Climbing
 			// GetManifestResourceStream returns null when no resource with exactly this name is
 			// embedded in the assembly of AllSamples.
 			using var imageStream = typeof(Mapsui.Samples.Common.AllSamples).GetTypeInfo().Assembly.GetManifestResourceStream("RalleNor.parking.png");
-			var bytes4 = imageStream.ToBytes();
+			var parkingImageData = imageStream.ToBytes();
 			// Position takes latitude first, the opposite order to MPoint above.
 			mapView.Pins.Add(new Mapsui.UI.Forms.Pin
 			{
 				Type = PinType.Icon,
 				Label = "parking",
 				Position = new Mapsui.UI.Forms.Position(42.83504246243338, 19.56398201639978),
-				Icon = bytes4,
-				Scale = (float).50,
+				Icon = parkingImageData,
+				Scale = 0.5f,
 			});
 
 
@@ -120,7 +120,7 @@ namespace RalleNor.Views.Climbing
 
 		private async void OnTappedMap(object sender, EventArgs args)
 		{
-			await Navigation.PushAsync(new MapMainPage(OnClick)); ;
+			await Navigation.PushAsync(new MapMainPage(OnClick));
 		}
 	}
 }

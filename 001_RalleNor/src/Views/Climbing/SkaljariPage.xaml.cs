@@ -120,8 +120,7 @@ namespace RalleNor.Views.Climbing
         }
         async void OnTappedMap(object sender,EventArgs args)
         {
-            var secondPage = new MapMainPage(OnClick);
-            await Navigation.PushAsync(secondPage);
+            await Navigation.PushAsync(new MapMainPage(OnClick));
         }
         async void OnTappedGray(object sender, EventArgs e)
         {

@@ -112,7 +112,7 @@ namespace RalleNor.Views.Climbing
                 Label = "parking",
                 Position = new Mapsui.UI.Forms.Position(42.48328, 19.30728),
                 Icon = bytesParking,
-                Scale = (float)0.5,
+                Scale = 0.5f,
             };
             mapView.Pins.Add(pinParking);
             return false;

@@ -68,27 +68,27 @@ namespace RalleNor.Views.Climbing
 
             // Approach path from the parking spot to the Tufa Wall; the first point matches the
             // parking pin and the last matches the Tufa Wall label.
-            var lineString = "LINESTRING(42.13068 19.11380, 42.13083 19.11427, 42.13105 19.11458, 42.13119 19.11496, 42.13129 19.11513, 42.13164 19.11519, 42.13200 19.11524, 42.13254 19.11556, 42.13297 19.11586, 42.13336 19.11616, 42.13337 19.11606, 42.13337 19.11597, 42.13332 19.11585, 42.13321 19.11568, 42.13314 19.11545, 42.13285 19.11421)";
+            var pathWkt = "LINESTRING(42.13068 19.11380, 42.13083 19.11427, 42.13105 19.11458, 42.13119 19.11496, 42.13129 19.11513, 42.13164 19.11519, 42.13200 19.11524, 42.13254 19.11556, 42.13297 19.11586, 42.13336 19.11616, 42.13337 19.11606, 42.13337 19.11597, 42.13332 19.11585, 42.13321 19.11568, 42.13314 19.11545, 42.13285 19.11421)";
             
-            var ls = (NetTopologySuite.Geometries.LineString)new NetTopologySuite.IO.WKTReader().Read(lineString);
+            var pathLineString = (NetTopologySuite.Geometries.LineString)new NetTopologySuite.IO.WKTReader().Read(pathWkt);
             
             // The WKT lists each point as latitude first, so X holds latitude and Y longitude;
             // FromLonLat takes (lon, lat), hence the swap. E.g. "42.13068 19.11380" becomes lon
             // 19.11380, lat 42.13068 before projecting to spherical mercator metres.
-            ls = new NetTopologySuite.Geometries.LineString(ls.Coordinates.Select(v => Mapsui.Projections.SphericalMercator.FromLonLat(v.Y, v.X).ToCoordinate()).ToArray());
+            pathLineString = new NetTopologySuite.Geometries.LineString(pathLineString.Coordinates.Select(v => Mapsui.Projections.SphericalMercator.FromLonLat(v.Y, v.X).ToCoordinate()).ToArray());
             
-            mapView.Map.Layers.Add(Utils.CreateLineStringLayer(ls, "path", "Blue", 4));
+            mapView.Map.Layers.Add(Utils.CreateLineStringLayer(pathLineString, "path", "Blue", 4));
 
             // Outline of the walls, drawn wider (10) so it reads as the crag rather than a path.
-            var ls2 = "LINESTRING(42.1321 19.11221, 42.13228 19.11297, 42.13266 19.11380, 42.13296 19.11453, 42.13334 19.11518, 42.13352 19.11563, 42.13348 19.11591, 42.13357 19.11619, 42.13370 19.11631, 42.13386 19.11631)";
+            var wallsWkt = "LINESTRING(42.1321 19.11221, 42.13228 19.11297, 42.13266 19.11380, 42.13296 19.11453, 42.13334 19.11518, 42.13352 19.11563, 42.13348 19.11591, 42.13357 19.11619, 42.13370 19.11631, 42.13386 19.11631)";
 
 
-            var ls3 = (NetTopologySuite.Geometries.LineString)new NetTopologySuite.IO.WKTReader().Read(ls2);
+            var wallsLineString = (NetTopologySuite.Geometries.LineString)new NetTopologySuite.IO.WKTReader().Read(wallsWkt);
 
             // Same lat-first order as the path, so Y and X are swapped again before projecting.
-            ls3 = new NetTopologySuite.Geometries.LineString(ls3.Coordinates.Select(v => Mapsui.Projections.SphericalMercator.FromLonLat(v.Y, v.X).ToCoordinate()).ToArray());
+            wallsLineString = new NetTopologySuite.Geometries.LineString(wallsLineString.Coordinates.Select(v => Mapsui.Projections.SphericalMercator.FromLonLat(v.Y, v.X).ToCoordinate()).ToArray());
             
-            mapView.Map.Layers.Add(Utils.CreateLineStringLayer(ls3, "crag", "Yellow", 10));
+            mapView.Map.Layers.Add(Utils.CreateLineStringLayer(wallsLineString, "crag", "Yellow", 10));
 
             var label = Utils.CreateLabelLayer("layerLabelD", "Tufa Wall", 42.13285, 19.11421);
             mapView.Map.Layers.Add(label);
@@ -105,13 +105,13 @@ namespace RalleNor.Views.Climbing
             var pin = new Pin()
             {
                 Type = PinType.Icon,
-                Label = $"parking",
+                Label = "parking",
                 Position = new Position(42.13068, 19.11380),
                 Icon = imageData,
                 Scale = 0.5f,
             };
 
-            ((MapView)mapView).Pins.Add(pin);
+            mapView.Pins.Add(pin);
 
             // Always returns false once the map is built, and also when the sender is not a
             // MapView.
